@@ -1,6 +1,5 @@
 using Xamarin.Forms.Xaml;
 using System;
-using dicoCouture.Views;
 using dicoCouture.Interfaces;
 using Xamarin.Essentials;
 using Xamarin.Forms;

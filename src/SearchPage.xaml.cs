@@ -1,5 +1,4 @@
 using dicoCouture.Concretes;
-using dicoCouture.Fonts;
 using dicoCouture.Interfaces;
 using dicoCouture.Models;
 using dicoCouture.Resources;
@@ -211,7 +210,7 @@ namespace dicoCouture
             if (_serpUpdateEnable)
             {
                 _serpUpdateEnable = false;
-                var entry = (Entry)sender;
+                var entry = (Xamarin.Forms.Entry)sender;
                 var _searchQuery = entry.Text;
 
                 // The lowercased query is kept so a filter change can rerun the same search.

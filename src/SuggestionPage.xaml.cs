@@ -2,6 +2,7 @@ namespace dicoCouture
 {
     using System;
     using Xamarin.Forms;    
+    using Xamarin.Forms.Xaml;
 
     using dicoCouture.Concretes;
     using dicoCouture.Interfaces;
