@@ -20,6 +20,11 @@ namespace dicoCouture.Tests
     {
         public static readonly FirebaseServer.FirebaseServer Server = new FirebaseServer.FirebaseServer(FreePort());
 
+        /// <summary>
+        /// What the phone wrote on its standard output since the last start.
+        /// </summary>
+        public static StringWriter Output { get; private set; }
+
         public static string NewDb() => Path.Combine(Path.GetTempPath(), "dicoCouture-" + Guid.NewGuid() + ".sqlite");
 
         public static Phone.Phone Start(string dbPath = null, bool serverUp = true, string input = "")
@@ -27,6 +32,7 @@ namespace dicoCouture.Tests
             Environment.SetEnvironmentVariable(Phone.Phone.FirebaseUrlSetting, serverUp ? Server.Url : "http://127.0.0.1:" + FreePort() + "/");
             // SearchPage._firstLaunch is static for the process: each start is a new launch.
             typeof(SearchPage).GetField("_firstLaunch", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+            Console.SetOut(Output = new StringWriter());
             var phone = Phone.Phone.Start(dbPath ?? NewDb());
             phone.Input = new StringReader(input);
             Settle(phone);

@@ -6,6 +6,7 @@ using System.Threading;
 using dicoCouture;
 
 var dbPath = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Constants.DbName);
+Console.WriteLine("[phone] starts the app with the database " + dbPath);
 var phone = Phone.Phone.Start(dbPath);
 // Once the app is idle, each line typed with no dialog open is ignored, and the end of the input
 // ends the run.
