@@ -45,7 +45,7 @@ namespace dicoCouture
             // Try to search by Local Id if not found with wordId
             if (_wordPairDetails == null)
             {
-                 _wordDetailsManager.GetWordDetailsFromFirstDb(_wordId);
+                _wordPairDetails = _wordDetailsManager.GetWordDetailsFromFirstDb(_wordId);
             }
 
             if (_wordPairDetails == null)

@@ -26,10 +26,7 @@ namespace dicoCouture
             // Reloaded on every appearance so favourites changed on the definition page show up
             // when returning here.
             var favoris = _wordDetailsManager.GetWordFavoris();
-            if (!favoris.Any())
-            {
-                Label_NoWord.IsVisible = true;
-            }
+            Label_NoWord.IsVisible = !favoris.Any();
             _listFavoris = favoris;
             BindableLayout.SetItemsSource(List_Favoris, favoris);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -44,6 +45,52 @@ namespace dicoCouture.Tests
         public static Page CurrentPage => Shell.Current.CurrentPage;
 
         public static T Find<T>(string name) where T : Element => CurrentPage.FindByName<T>(name);
+
+        public static Button Button(string text) => Descendants<Button>(CurrentPage).First(b => b.Text == text);
+
+        public static Label Label(string text) => Descendants<Label>(CurrentPage).First(l => l.Text == text);
+
+        public static IEnumerable<T> Descendants<T>(Element element) =>
+            ((IElementController)element).LogicalChildren.SelectMany(child => new[] { child }.OfType<T>().Concat(Descendants<T>(child)));
+
+        /// <summary>
+        /// Types the text one character at a time, each change paced past SearchPage's 15 ms gate.
+        /// </summary>
+        public static void Type(Phone.Phone phone, InputView input, string text)
+        {
+            for (var i = 1; i <= text.Length; i++)
+            {
+                input.Text = text.Substring(0, i);
+                Settle(phone);
+            }
+        }
+
+        public static void Click(Phone.Phone phone, Button button)
+        {
+            ((IButtonController)button).SendClicked();
+            Settle(phone);
+        }
+
+        public static void Tap(Phone.Phone phone, View view)
+        {
+            ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
+            Settle(phone);
+        }
+
+        /// <summary>
+        /// Selects the flyout item of the route, as a tap in the flyout does.
+        /// </summary>
+        public static void Open(Phone.Phone phone, string route)
+        {
+            ((IShellController)Shell.Current).OnFlyoutItemSelected(Shell.Current.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).First(c => c.Route == route));
+            Settle(phone);
+        }
+
+        /// <summary>
+        /// The rows of a result or favourites list, as language and word.
+        /// </summary>
+        public static string[] Rows(string listName) =>
+            Find<StackLayout>(listName).Children.Select(row => string.Join(" ", Descendants<Label>(row).Take(2).Select(l => l.Text))).ToArray();
 
         static int FreePort()
         {
