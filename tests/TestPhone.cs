@@ -30,7 +30,7 @@ namespace dicoCouture.Tests
 
         public static Phone.Phone Start(string dbPath = null, bool serverUp = true, string input = "")
         {
-            Environment.SetEnvironmentVariable(Phone.Phone.FirebaseUrlSetting, serverUp ? Server.Url : "http://127.0.0.1:" + FreePort() + "/");
+            Environment.SetEnvironmentVariable(Phone.Phone.FirebaseUrlSetting, serverUp ? Server.Url : NoServerUrl());
             // SearchPage._firstLaunch is static for the process: each start is a new launch.
             typeof(SearchPage).GetField("_firstLaunch", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
             Console.SetOut(Output = new StringWriter());
@@ -91,6 +91,13 @@ namespace dicoCouture.Tests
         /// </summary>
         public static string[] Rows(string listName) =>
             Find<StackLayout>(listName).Children.Select(row => string.Join(" ", Descendants<Label>(row).Take(2).Select(l => l.Text))).ToArray();
+
+        public static string NoServerUrl() => "http://127.0.0.1:" + FreePort() + "/";
+
+        /// <summary>
+        /// A node of the stand-in server, as JSON.
+        /// </summary>
+        public static string Served(string node) => new System.Net.Http.HttpClient().GetStringAsync(Server.Url + node + ".json").Result;
 
         static int FreePort()
         {
