@@ -6,7 +6,7 @@ using System.Threading;
 
 namespace Phone
 {
-    public class MainLoop : SynchronizationContext
+    class MainLoop : SynchronizationContext
     {
         readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         int _operations;
@@ -16,22 +16,6 @@ namespace Phone
         public bool Idle => _operations == 0 && _queue.Count == 0;
 
         public override void Post(SendOrPostCallback d, object state) => _queue.Add(() => d(state));
-
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == Thread)
-            {
-                d(state);
-                return;
-            }
-            using (var done = new ManualResetEventSlim())
-            {
-                Post(_ => { d(state); done.Set(); }, null);
-                done.Wait();
-            }
-        }
-
-        public override SynchronizationContext CreateCopy() => this;
 
         public override void OperationStarted() => Interlocked.Increment(ref _operations);
 
