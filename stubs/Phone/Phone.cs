@@ -31,7 +31,7 @@ namespace Phone
         /// </summary>
         public TextReader Input { get; set; } = Console.In;
 
-        public bool Closed { get; set; }
+        public bool Closed { get; internal set; }
 
         public bool Idle => _loop.Idle;
 
