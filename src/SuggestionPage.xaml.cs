@@ -41,14 +41,17 @@ namespace dicoCouture
             {
                 try
                 {
+                    // The button is disabled while the send awaits the network and hidden after a
+                    // success, so one suggestion is never sent twice; a failed send enables it again
+                    // for a retry.
+                    Button_Send_Control.IsEnabled = false;
                     await _firebaseUpdate.SendSuggestion(userSuggestion);
-                    // Hiding the button only after a successful send keeps one suggestion from
-                    // being sent twice, while a failed send leaves it visible for a retry.
                     Button_Send_Control.IsVisible = false;
                     await DisplayAlert(Res.SPSuccess1, Res.SPSuccessMsg1, Res.OkWord);
                 }
                 catch
                 {
+                    Button_Send_Control.IsEnabled = true;
                     await DisplayAlert(Res.ErrorTitle, Res.SPError2, Res.OkWord);
                 }
 
