@@ -150,17 +150,17 @@ namespace dicoCouture.Concretes
             bool[] results = new bool[2];
 
             Parallel.Invoke(
-                () => results[0] = IsWordInFavorisAsync(wordFr, "FR"),
-                () => results[1] = IsWordInFavorisAsync(wordEn, "EN")
+                () => results[0] = IsWordInFavoris(wordFr, "FR"),
+                () => results[1] = IsWordInFavoris(wordEn, "EN")
             );
 
             return results;
         }
 
         /// <summary>
-        /// Despite the name, this runs synchronously.
+        /// Tells whether the word is a favourite in the given language.
         /// </summary>
-        private bool IsWordInFavorisAsync(string word, string langId)
+        private bool IsWordInFavoris(string word, string langId)
         {
             using (SQLiteConnection db = new SQLiteConnection(App._ddbLocation))
             {
