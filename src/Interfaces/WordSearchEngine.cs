@@ -164,10 +164,10 @@ namespace dicoCouture.Interfaces
                 try
                 {
                     // Executed by SQLite. A row whose WordFr is null never matches.
-                    List<WordModel> checkIfDdbIsReady = db.Table<WordModel>().Where(x => x.WordFr.StartsWith(userQuery)).ToList();
-                    if (checkIfDdbIsReady.Any())
+                    List<WordModel> matchingWords = db.Table<WordModel>().Where(x => x.WordFr.StartsWith(userQuery)).ToList();
+                    if (matchingWords.Any())
                     {
-                        foreach (var item in checkIfDdbIsReady)
+                        foreach (var item in matchingWords)
                         {
                             result.Add(new WordViewModel
                             {
@@ -199,10 +199,10 @@ namespace dicoCouture.Interfaces
                 var result = new List<WordViewModel>();
                 try
                 {
-                    List<WordModel> checkIfDdbIsReady = db.Table<WordModel>().Where(x => x.WordEn.StartsWith(userQuery)).ToList();
-                    if (checkIfDdbIsReady.Any())
+                    List<WordModel> matchingWords = db.Table<WordModel>().Where(x => x.WordEn.StartsWith(userQuery)).ToList();
+                    if (matchingWords.Any())
                     {
-                        foreach (var item in checkIfDdbIsReady)
+                        foreach (var item in matchingWords)
                         {
                             result.Add(new WordViewModel
                             {
@@ -235,10 +235,10 @@ namespace dicoCouture.Interfaces
                 {
                     // The StartsWith exclusion is what keeps this list disjoint from the prefix
                     // results.
-                    List<WordModel> checkIfDdbIsReady = db.Table<WordModel>().Where(x => x.WordFr.Contains(userQuery)).Where(x => !x.WordFr.StartsWith(userQuery)).ToList();
-                    if (checkIfDdbIsReady.Any())
+                    List<WordModel> matchingWords = db.Table<WordModel>().Where(x => x.WordFr.Contains(userQuery)).Where(x => !x.WordFr.StartsWith(userQuery)).ToList();
+                    if (matchingWords.Any())
                     {
-                        foreach (var item in checkIfDdbIsReady)
+                        foreach (var item in matchingWords)
                         {
                             result.Add(new WordViewModel
                             {
@@ -268,10 +268,10 @@ namespace dicoCouture.Interfaces
                 var result = new List<WordViewModel>();
                 try
                 {
-                    List<WordModel> checkIfDdbIsReady = db.Table<WordModel>().Where(x => x.WordEn.Contains(userQuery)).Where(x => !x.WordEn.StartsWith(userQuery)).ToList();
-                    if (checkIfDdbIsReady.Any())
+                    List<WordModel> matchingWords = db.Table<WordModel>().Where(x => x.WordEn.Contains(userQuery)).Where(x => !x.WordEn.StartsWith(userQuery)).ToList();
+                    if (matchingWords.Any())
                     {
-                        foreach (var item in checkIfDdbIsReady)
+                        foreach (var item in matchingWords)
                         {
                             result.Add(new WordViewModel
                             {
