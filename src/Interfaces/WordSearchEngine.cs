@@ -84,11 +84,10 @@ namespace dicoCouture.Interfaces
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Any error is swallowed and the list built so far is returned, which may be empty
                 // or partly filled.
-                _ = ex.Message;
             }
 
             return result;
@@ -145,9 +144,8 @@ namespace dicoCouture.Interfaces
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                _ = ex.Message;
             }
             return result;
         }
